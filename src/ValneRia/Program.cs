@@ -1,0 +1,57 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+
+namespace ValneRia
+{
+    internal static class Program
+    {
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            // Remove a leftover old executable if present
+            if (File.Exists("ValneRia.exe.old"))
+            {
+                try { File.Delete("ValneRia.exe.old"); } catch { }
+            }
+
+            if (File.Exists("lastlogin"))
+            {
+                Form form;
+                string[] lines = File.ReadAllLines("lastlogin");
+
+                string username = null;
+                string password = null;
+                int timeout = 0;
+
+                if (lines.Length >= 1)
+                    username = lines[0];
+
+                if (lines.Length == 2)
+                {
+                    if (!int.TryParse(lines[1], out timeout))
+                    {
+                        password = lines[1];
+                    }
+                }
+                else if (lines.Length == 3)
+                {
+                    password = lines[1];
+                    int.TryParse(lines[2], out timeout);
+                }
+
+                string webHash = args.Length > 0 ? args[0] : null;
+                form = new MainForm(username, password, timeout, webHash);
+
+                Application.Run(form);
+            }
+            else
+            {
+                Application.Run(new InstallerForm());
+            }
+        }
+    }
+}
