@@ -3,6 +3,7 @@ using System;
 using System.Buffers.Text;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -24,9 +25,9 @@ using System.Windows.Forms;
 namespace ValneRia {
     public class MainForm : Form {
 
-        private const String SITE_ADDRESS = "https://launcher.example/";
-        private const String SERVER_IP = "203.0.113.10";
-        private const int SERVER_PORT = 25830;
+        private static readonly String SITE_ADDRESS = ConfigurationManager.AppSettings["SITE_ADDRESS"] ?? "https://launcher.example/";
+        private static readonly String SERVER_IP = ConfigurationManager.AppSettings["SERVER_IP"] ?? "203.0.113.10";
+        private static readonly int SERVER_PORT = int.Parse(ConfigurationManager.AppSettings["SERVER_PORT"] ?? "25830");
         private String uuid;
         public int RAM;
         Process mcProcess;
@@ -138,7 +139,7 @@ namespace ValneRia {
             ping.Start();
 
             if (arg == "debug") {
-                StartGame("null", true);
+                Load += (s, e) => StartGame("null", true);
             } else if (arg != null) {
                 UpgradeAndStart(arg);
             }
@@ -311,7 +312,7 @@ namespace ValneRia {
             loadingBar.Progress = 0;
             using (WebClient client = new WebClient()) {
                 client.DownloadProgressChanged += (s, d) => loadingBar.Progress = d.ProgressPercentage;
-                using (MemoryStream stream = new MemoryStream(client.DownloadData("https://launcher.example/Launcher/jre.zip"))) {
+                using (MemoryStream stream = new MemoryStream(client.DownloadData(SITE_ADDRESS + "Launcher/jre.zip"))) {
                     LogLine("Распаковка Java");
                     using (ZipArchive archive = new ZipArchive(stream))
                         archive.ExtractToDirectory("jre");
@@ -389,8 +390,8 @@ namespace ValneRia {
             }
             directories.ForEach(dir => files.AddRange(Directory.GetFiles(dir)));
             LogLine($"Localy {files.Count} files in {directories.Count} directories");
-            Downloader client = new Downloader("https://launcher.example/Launcher/", 20);
-            String[] data = Encoding.UTF8.GetString(client.DownloadData("https://launcher.example/Launcher/hashes")).Split('\n');
+            Downloader client = new Downloader(SITE_ADDRESS + "Launcher/", 20);
+            String[] data = Encoding.UTF8.GetString(client.DownloadData(SITE_ADDRESS + "Launcher/hashes")).Split('\n');
             Dictionary<String, String> hashes = new Dictionary<string, string>();
             for (int i = 0; i < data.Length - 1; i += 2)
                 hashes.Add(data[i], data[i + 1]);
@@ -445,7 +446,7 @@ namespace ValneRia {
                 loadingBar.Maximum = 100;
                 client.DownloadProgressChanged += (s, d) => loadingBar.Progress = d.ProgressPercentage;
                 loadingBar.Progress = 0;
-                using (MemoryStream stream = new MemoryStream(Task.Run(() => client.DownloadDataTaskAsync(new Uri("https://launcher.example/Launcher/assets.zip"))).Result)) {
+                using (MemoryStream stream = new MemoryStream(Task.Run(() => client.DownloadDataTaskAsync(new Uri(SITE_ADDRESS + "Launcher/assets.zip"))).Result)) {
                     LogLine("Assets downloaded. Extracting");
                     using (ZipArchive archive = new ZipArchive(stream))
                         archive.ExtractToDirectory("assets");
@@ -467,11 +468,11 @@ namespace ValneRia {
             if (!Directory.Exists("Launcher logs"))
                 Directory.CreateDirectory("Launcher logs");
             try {
-                return File.Open(Path.Combine("Launcher logs", "Launcher log " + DateTime.Now.ToString().Replace(':', '-') + ".txt"), FileMode.Create, FileAccess.Write, FileShare.Read);
+                return File.Open(Path.Combine("Launcher logs", "Launcher log " + DateTime.Now.ToString("dd.MM.yyyy HH-mm-ss") + ".txt"), FileMode.Create, FileAccess.Write, FileShare.Read);
             } catch {
                 for (int i = 0; true; i++)
                     try {
-                        return File.Open(Path.Combine("Launcher logs", String.Format("Launcher log {0}-{1}.txt", DateTime.Now.ToString().Replace(':', '-'), i)), FileMode.Create, FileAccess.Write, FileShare.Read);
+                        return File.Open(Path.Combine("Launcher logs", String.Format("Launcher log {0}-{1}.txt", DateTime.Now.ToString("dd.MM.yyyy HH-mm-ss"), i)), FileMode.Create, FileAccess.Write, FileShare.Read);
                     } catch { }
             }
         }
