@@ -63,6 +63,7 @@ namespace ValneRia {
             textBoxFolder.Text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ValneRia");
 
             // buttonBrowse
+            buttonBrowse.FlatAppearance.BorderColor = accent;
             buttonBrowse.FlatStyle = FlatStyle.Flat;
             buttonBrowse.ForeColor = accent;
             buttonBrowse.Location = new Point(360, 19);
@@ -73,6 +74,7 @@ namespace ValneRia {
             buttonBrowse.Click += buttonBrowse_Click;
 
             // buttonInstall
+            buttonInstall.FlatAppearance.BorderColor = accent;
             buttonInstall.FlatStyle = FlatStyle.Flat;
             buttonInstall.Font = new Font("Impact", 10f);
             buttonInstall.ForeColor = accent;
