@@ -29,8 +29,9 @@ namespace ValneRia.Tests {
         }
 
         public void Dispose() {
-            site.Kill();
-            server.Kill();
+            foreach (Process process in new Process[] { site, server })
+                if (!process.HasExited)
+                    process.Kill();
         }
     }
 
