@@ -21,10 +21,9 @@ namespace ValneRia.Tests {
 
         public StandIns() {
             Launcher.CopyFolder(Path.Combine(Launcher.Bin, "stubs", "site"), Site);
-            site = Launcher.Mono(Launcher.Bin, $"stubs/Site.exe 18091 {Site}", true);
+            site = Launcher.Mono(Launcher.Bin, $"stubs/Site.exe 18091 {Site}");
             site.OutputDataReceived += (s, e) => Requests.Enqueue(e.Data);
-            site.BeginOutputReadLine();
-            server = Launcher.Mono(Launcher.Bin, "stubs/GameServer.exe 25891 7 50", false);
+            server = Launcher.Mono(Launcher.Bin, "stubs/GameServer.exe 25891 7 50");
             Thread.Sleep(1500);
         }
 
@@ -98,23 +97,46 @@ namespace ValneRia.Tests {
             typeof(MainForm).GetField("LogFile", Any).SetValue(null, Call(typeof(MainForm), "GetLogFile"));
         }
 
+        private static SynchronizationContext testContext;
+
+        /// <summary>Opens a launcher window in the folder; its awaits go on in the window's thread, as in the program.</summary>
         public static MainForm Open(String folder, String username) {
             Environment.CurrentDirectory = folder;
+            testContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             MainForm form = new MainForm(username, "uuid-1", 2, null);
             form.Show();
             WaitFor(() => form.Visible, 10);
             return form;
         }
 
-        public static Process Mono(String folder, String args, bool output) {
-            return Process.Start(new ProcessStartInfo("mono", args) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = output });
+        public static void Close(MainForm form) {
+            Get<Thread>(form, "ping").Abort();
+            form.Dispose();
+            Application.DoEvents();
+            SynchronizationContext.SetSynchronizationContext(testContext);
+        }
+
+        /// <summary>Starts a program of Mono; what it prints goes to OutputDataReceived.</summary>
+        public static Process Mono(String folder, String args) {
+            Process process = Process.Start(new ProcessStartInfo("mono", args) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            process.ErrorDataReceived += (s, e) => File.AppendAllText(Path.Combine(folder, "stderr.txt"), e.Data + "\n");
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            return process;
         }
 
         /// <summary>Starts the built launcher in the folder as a user would, with the loopback addresses of the tests.</summary>
         public static Process Run(String folder, String args) {
             File.Copy(Path.Combine(Bin, "ValneRia.exe"), Path.Combine(folder, "ValneRia.exe"), true);
             File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, Path.Combine(folder, "ValneRia.exe.config"), true);
-            return Mono(folder, "ValneRia.exe " + args, false);
+            return Mono(folder, "ValneRia.exe " + args);
+        }
+
+        /// <summary>The command line that the game stand-in recorded in the folder, or an empty one.</summary>
+        public static String Game(String folder) {
+            String args = Path.Combine(folder, "game.args");
+            return File.Exists(args) ? String.Join(" ", File.ReadAllLines(args)) : "";
         }
 
         public static void Kill(String commandLine) {

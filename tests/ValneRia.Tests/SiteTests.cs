@@ -28,7 +28,7 @@ namespace ValneRia.Tests {
                 Assert.Equal(7, bar.Value);
                 Assert.Equal(50, bar.Maximum);
             } finally {
-                form.Dispose();
+                Close(form);
             }
         }
 
@@ -46,14 +46,13 @@ namespace ValneRia.Tests {
                 Assert.Equal("******", Get<Label>(form, "labelPassword").Text);
                 Get<Button>(form, "buttonLogin").PerformClick();
 
-                WaitFor(() => File.Exists(Path.Combine(folder, "game.args")) && form.Visible, 60);
+                WaitFor(() => Game(folder).Contains("--accessToken") && form.Visible, 60);
                 String[] lastlogin = File.ReadAllLines(Path.Combine(folder, "lastlogin"));
                 Assert.Equal(new String[] { "Steve", lastlogin[1], "2" }, lastlogin);
-                Assert.Matches("-Xmx2G .* --username Steve --uuid " + lastlogin[1] + " --accessToken [0-9a-f]{32}$",
-                    String.Join(" ", File.ReadAllLines(Path.Combine(folder, "game.args"))));
+                Assert.Matches($"-Xmx2G .* --username Steve --uuid {lastlogin[1]} --accessToken [0-9a-f]{{32}}$", Game(folder));
                 Assert.True(Get<Button>(form, "buttonLogin").Enabled);
             } finally {
-                form.Dispose();
+                Close(form);
             }
         }
 
@@ -85,7 +84,7 @@ namespace ValneRia.Tests {
                 Assert.Equal(requests, standIns.Requests.Count);
                 Assert.True(login.Enabled);
             } finally {
-                form.Dispose();
+                Close(form);
             }
         }
 
@@ -128,7 +127,7 @@ namespace ValneRia.Tests {
                     Assert.Equal(leftLeg.ToArgb(), front.GetPixel(9, 25).ToArgb());
                 }
             } finally {
-                form.Dispose();
+                Close(form);
             }
         }
     }

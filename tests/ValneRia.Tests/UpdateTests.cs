@@ -23,11 +23,6 @@ namespace ValneRia.Tests {
             return folder;
         }
 
-        static String Game(String folder) {
-            String args = Path.Combine(folder, "game.args");
-            return File.Exists(args) ? String.Join(" ", File.ReadAllLines(args)) : "";
-        }
-
         [Fact]
         public void Update_FetchesReplacesAndDeletesTheFiles_ThenStartsTheGame() {
             String folder = Installed("Steve\nuuid-1\n3\n");

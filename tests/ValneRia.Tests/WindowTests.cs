@@ -22,13 +22,10 @@ namespace ValneRia.Tests {
             Process installer = Process.Start(start);
             String installed = Path.Combine(home, ".config", "ValneRia");
             try {
-                // a click on Install, as a user would, in the installer's window, once that is up
+                // a click on Install, as a user would, in the installer's window once that is up (it is made twice at its start)
+                Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name ^ValneRia$ sleep 3 search --onlyvisible --name ^ValneRia$ mousemove --window %1 210 75 click 1") { UseShellExecute = false }).WaitForExit();
+                WaitFor(() => Directory.Exists(Path.Combine(installed, "Launcher logs")), 30);
                 String shortcut = Path.Combine(home, "Desktop", "ValneRia.lnk");
-                WaitFor(() => {
-                    if (!File.Exists(shortcut))
-                        Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name ^ValneRia$ mousemove --window %1 210 75 click 1") { UseShellExecute = false }).WaitForExit();
-                    return Directory.Exists(Path.Combine(installed, "Launcher logs"));
-                }, 60);
 
                 Assert.Equal(File.ReadAllBytes(Path.Combine(Bin, "ValneRia.exe")), File.ReadAllBytes(Path.Combine(installed, "ValneRia.exe")));
                 Assert.Equal("", File.ReadAllText(Path.Combine(installed, "lastlogin")));
@@ -61,7 +58,7 @@ namespace ValneRia.Tests {
                 Call(slider, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, slider.Width - 9, 5, 0));
                 Assert.Equal(maximum, form.RAM);
             } finally {
-                form.Dispose();
+                Close(form);
             }
         }
 
@@ -108,7 +105,7 @@ namespace ValneRia.Tests {
                 Assert.True(game.WaitForExit(5000));
                 Assert.True(form.IsDisposed);
             } finally {
-                form.Dispose();
+                Close(form);
             }
         }
     }
