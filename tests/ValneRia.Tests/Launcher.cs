@@ -119,10 +119,8 @@ namespace ValneRia.Tests {
 
         /// <summary>Starts a program of Mono; what it prints goes to OutputDataReceived.</summary>
         public static Process Mono(String folder, String args) {
-            Process process = Process.Start(new ProcessStartInfo("mono", args) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            process.ErrorDataReceived += (s, e) => File.AppendAllText(Path.Combine(folder, "stderr.txt"), e.Data + "\n");
+            Process process = Process.Start(new ProcessStartInfo("mono", args) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true });
             process.BeginOutputReadLine();
-            process.BeginErrorReadLine();
             return process;
         }
 

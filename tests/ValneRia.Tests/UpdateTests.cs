@@ -72,6 +72,7 @@ namespace ValneRia.Tests {
             Process launcher = Run(folder, "debug");
             try {
                 Assert.True(launcher.WaitForExit(60000));
+                Assert.Equal(0, launcher.ExitCode);
                 Assert.Matches(@"^jre\\bin\\java.exe .* -Xdebug .* -Xmx3G .* --username Steve --uuid uuid-1 --accessToken null$", Game(folder));
                 Assert.True(File.Exists(Path.Combine(folder, "options.txt")));
             } finally {
