@@ -25,12 +25,11 @@ namespace ValneRia.Tests {
                 // a click on Install, as a user would, in the installer's window once that is up (it is made twice at its start)
                 Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name ^ValneRia$ sleep 3 search --onlyvisible --name ^ValneRia$ mousemove --window %1 210 75 click 1") { UseShellExecute = false }).WaitForExit();
                 WaitFor(() => Directory.Exists(Path.Combine(installed, "Launcher logs")), 30);
-                String shortcut = Path.Combine(home, "Desktop", "ValneRia.lnk");
 
                 Assert.Equal(File.ReadAllBytes(Path.Combine(Bin, "ValneRia.exe")), File.ReadAllBytes(Path.Combine(installed, "ValneRia.exe")));
                 Assert.Equal("", File.ReadAllText(Path.Combine(installed, "lastlogin")));
                 Assert.Equal(new String[] { "TargetPath=" + Path.Combine(installed, "ValneRia.exe"), "WorkingDirectory=" + installed },
-                    File.ReadAllLines(shortcut));
+                    File.ReadAllLines(Path.Combine(home, "Desktop", "ValneRia.lnk")));
                 Assert.True(installer.WaitForExit(10000));
             } finally {
                 Kill(installed);
