@@ -4,7 +4,6 @@
 // skins/<name>.png, files/ (served under Launcher/, with Launcher/hashes computed from it),
 // and jre/ and assets/ (served zipped as Launcher/jre.zip and Launcher/assets.zip).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Json;
@@ -67,13 +66,16 @@ namespace Stubs {
                 Send(context, hashes.ToString());
             } else if (path == "Launcher/jre.zip" || path == "Launcher/assets.zip") {
                 Send(context, Zip(Path.Combine(folder, Path.GetFileNameWithoutExtension(path))));
-            } else if (path.StartsWith("Launcher/") && File.Exists(Path.Combine(folder, "files", path.Substring(9)))) {
-                Send(context, File.ReadAllBytes(Path.Combine(folder, "files", path.Substring(9))));
-            } else if (path.StartsWith("skins/") && File.Exists(Path.Combine(folder, path))) {
-                Send(context, File.ReadAllBytes(Path.Combine(folder, path)));
+            } else if ((path.StartsWith("Launcher/") || path.StartsWith("skins/")) && File.Exists(Served(path))) {
+                Send(context, File.ReadAllBytes(Served(path)));
             } else {
                 context.Response.StatusCode = 404;
             }
+        }
+
+        /// <summary>The file behind a served path: Launcher/ serves files/, skins/ itself.</summary>
+        static String Served(String path) {
+            return path.StartsWith("Launcher/") ? Path.Combine(folder, "files", path.Substring(9)) : Path.Combine(folder, path);
         }
 
         static String[] FindAccount(String name) {
