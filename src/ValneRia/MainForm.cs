@@ -136,7 +136,7 @@ namespace ValneRia {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             ServicePointManager.Expect100Continue = true;
             ping = new Thread(PingServer) { IsBackground = true };
-            ping.Start();
+            Load += (s, e) => ping.Start();
 
             if (arg == "debug") {
                 Load += (s, e) => StartGame("null", true);
@@ -182,11 +182,12 @@ namespace ValneRia {
                         using (NetworkStream stream = client.GetStream()) {
                             stream.Write(new byte[] { 0xFE, 0x01 }, 0, 2);
                             if (stream.ReadByte() == 0xFF) {
-                                byte[] buffer = new byte[((stream.ReadByte() << 8) | stream.ReadByte()) * 2];
-                                stream.Read(buffer, 0, buffer.Length);
+                                byte[] buffer = new BinaryReader(stream).ReadBytes(((stream.ReadByte() << 8) | stream.ReadByte()) * 2);
                                 String[] data = Encoding.BigEndianUnicode.GetString(buffer).Split('\0');
-                                progressBar.Maximum = int.Parse(data[5]);
-                                progressBar.Value = int.Parse(data[4]);
+                                Invoke((Action)(() => {
+                                    progressBar.Maximum = int.Parse(data[5]);
+                                    progressBar.Value = int.Parse(data[4]);
+                                }));
                                 Invoke(updateLabel, $"{data[4]} / {data[5]}");
                             }
                         }
@@ -200,9 +201,16 @@ namespace ValneRia {
             if (CanStart()) {
                 DisableAll();
                 using (HttpClient client = new HttpClient() { BaseAddress = new Uri(SITE_ADDRESS) }) {
-                    HttpResponseMessage response = await client.PostAsync("auth/authenticate",
-                        new StringContent($"{{\"username\":\"{JsonEncodedText.Encode(UsernameTextBox.Text).Value}\"," +
-                            $"\"password\":\"{JsonEncodedText.Encode(PasswordTextBox.Text).Value}\"}}"));
+                    HttpResponseMessage response;
+                    try {
+                        response = await client.PostAsync("auth/authenticate",
+                            new StringContent($"{{\"username\":\"{JsonEncodedText.Encode(UsernameTextBox.Text).Value}\"," +
+                                $"\"password\":\"{JsonEncodedText.Encode(PasswordTextBox.Text).Value}\"}}"));
+                    } catch (Exception ex) {
+                        LogLine(ex.ToString());
+                        ReenableAll();
+                        return;
+                    }
                     if (response.StatusCode == HttpStatusCode.OK) {
                         JsonDocument data = JsonDocument.Parse(await response.Content.ReadAsStringAsync());
                         uuid = data.RootElement.GetProperty("user").GetProperty("id").GetString();
@@ -220,7 +228,16 @@ namespace ValneRia {
             File.WriteAllLines("lastlogin", new string[] { UsernameTextBox.Text, uuid, RAM.ToString() });
             loadingBar.Progress = 0;
             loadingBar.Visible = true;
-            bool wasUpdated = await Task.Run(UpdateFiles);
+            bool wasUpdated;
+            try {
+                wasUpdated = await Task.Run(UpdateFiles);
+            } catch (Exception ex) {
+                LogLine(ex.ToString());
+                loadingBar.Visible = false;
+                canRun = true;
+                ReenableAll();
+                return;
+            }
             loadingBar.Visible = false;
             if (wasUpdated) {
                 Process.Start("ValneRia.exe", token);
@@ -264,12 +281,13 @@ namespace ValneRia {
             try {
                 mcProcess = Process.Start(process);
             } catch (Exception ex) {
+                mcProcess = null;
                 LogLine("Starting game error: ");
                 LogLine(ex.ToString());
             }
             Hide();
-            mcProcess.WaitForExit();
-            if (mcProcess.ExitCode != 0)
+            mcProcess?.WaitForExit();
+            if (mcProcess?.ExitCode != 0)
                 LogLine("Minecraft process errored");
             if (debug)
                 Close();
@@ -312,7 +330,7 @@ namespace ValneRia {
             loadingBar.Progress = 0;
             using (WebClient client = new WebClient()) {
                 client.DownloadProgressChanged += (s, d) => loadingBar.Progress = d.ProgressPercentage;
-                using (MemoryStream stream = new MemoryStream(client.DownloadData(SITE_ADDRESS + "Launcher/jre.zip"))) {
+                using (MemoryStream stream = new MemoryStream(Task.Run(() => client.DownloadDataTaskAsync(new Uri(SITE_ADDRESS + "Launcher/jre.zip"))).Result)) {
                     LogLine("Распаковка Java");
                     using (ZipArchive archive = new ZipArchive(stream))
                         archive.ExtractToDirectory("jre");
@@ -397,6 +415,7 @@ namespace ValneRia {
                 hashes.Add(data[i], data[i + 1]);
             LogLine($"Total {hashes.Count} hashes");
             loadingBar.Maximum = hashes.Count;
+            loadingBar.Progress = 0;
             SHA256 hashAlgorithm = SHA256.Create();
             for (int i = 0; i < files.Count; i++) {
                 String file = files[i];
@@ -410,6 +429,8 @@ namespace ValneRia {
                         if (file == "ValneRia.exe") {
                             File.Move(Application.ExecutablePath, "ValneRia.exe.old");
                             client.DownloadFile(file);
+                            client.Dispose();
+                            hashAlgorithm.Dispose();
                             return true;
                         } else {
                             File.Delete(file);
@@ -422,6 +443,7 @@ namespace ValneRia {
                 } else {
                     LogLine("Not present on server, removing");
                     File.Delete(file);
+                    loadingBar.Maximum++;
                 }
                 loadingBar.Progress++;
             }
@@ -473,7 +495,7 @@ namespace ValneRia {
                 for (int i = 0; true; i++)
                     try {
                         return File.Open(Path.Combine("Launcher logs", String.Format("Launcher log {0}-{1}.txt", DateTime.Now.ToString("dd.MM.yyyy HH-mm-ss"), i)), FileMode.Create, FileAccess.Write, FileShare.Read);
-                    } catch { }
+                    } catch when (i < 100) { }
             }
         }
 
@@ -635,6 +657,7 @@ namespace ValneRia {
             }
 
             protected override void OnPaintBackground(PaintEventArgs e) {
+                pen?.Dispose();
                 pen = new Pen(ForeColor);
 
                 base.OnPaintBackground(e);
@@ -696,8 +719,14 @@ namespace ValneRia {
                 skinPreview = null;
                 lastUsername = username;
                 using (HttpClient client = new HttpClient() { BaseAddress = new Uri(MainForm.SITE_ADDRESS) }) {
-                    HttpResponseMessage response = await client.PostAsync("profiles/minecraft",
-                        new StringContent($"[\"{username}\"]"));
+                    HttpResponseMessage response;
+                    try {
+                        response = await client.PostAsync("profiles/minecraft",
+                            new StringContent($"[\"{username}\"]"));
+                    } catch (Exception ex) {
+                        LogLine(ex.ToString());
+                        return;
+                    }
                     if (response.StatusCode == HttpStatusCode.OK) {
                         String resp = await response.Content.ReadAsStringAsync();
                         LogLine(resp);
@@ -747,6 +776,8 @@ namespace ValneRia {
                                                 DrawPart(g, mirrored, 8, 20, 56, 20, 4, 12, factor);
                                             }
                                         }
+                                        g.Dispose();
+                                        skin.Dispose();
                                     }
                                     Invalidate();
                                     break;
@@ -865,8 +896,8 @@ namespace ValneRia {
                         progress = value;
                         Invoke(new Action(() => {
                             knob.Location = new Point(knobX = progress * (Width - knob.Width - 1) / Maximum, 0);
+                            Invalidate();
                         }));
-                        Invalidate();
                     }
                 }
             }
