@@ -24,7 +24,9 @@ namespace ValneRia.Tests {
             site = Launcher.Mono(Launcher.Bin, $"stubs/Site.exe 18091 {Site}");
             site.OutputDataReceived += (s, e) => Requests.Enqueue(e.Data);
             server = Launcher.Mono(Launcher.Bin, "stubs/GameServer.exe 25891 7 50");
-            Thread.Sleep(1500);
+            server.OutputDataReceived += (s, e) => Requests.Enqueue(e.Data);
+            // each says once that it serves
+            SpinWait.SpinUntil(() => Requests.Count >= 2, 10000);
         }
 
         public void Dispose() {

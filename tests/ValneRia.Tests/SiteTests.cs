@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -22,8 +23,8 @@ namespace ValneRia.Tests {
         public void Online_ShowsTheServersCount() {
             MainForm form = Open(Folder(), "Steve");
             try {
-                // the first ping comes before the window is up and is lost, the next one 30 s later
-                WaitFor(() => Get<Label>(form, "labelOnline").Text == "7 / 50", 45);
+                // the first ping comes once the window is up
+                WaitFor(() => Get<Label>(form, "labelOnline").Text == "7 / 50", 20);
                 MainForm.ProgressBar bar = Get<MainForm.ProgressBar>(form, "progressBar");
                 Assert.Equal(7, bar.Value);
                 Assert.Equal(50, bar.Maximum);
@@ -84,6 +85,36 @@ namespace ValneRia.Tests {
                 Assert.Equal(requests, standIns.Requests.Count);
                 Assert.True(login.Enabled);
             } finally {
+                Close(form);
+            }
+        }
+
+        [Fact]
+        public void Login_GameOrSiteFailing_EnablesTheFormAgain() {
+            String folder = Folder();
+            // a jre without java: the update goes on, the game does not start
+            Directory.CreateDirectory(Path.Combine(folder, "jre"));
+            MainForm form = Open(folder, "Steve");
+            FieldInfo site = typeof(MainForm).GetField("SITE_ADDRESS", BindingFlags.NonPublic | BindingFlags.Static);
+            object address = site.GetValue(null);
+            try {
+                Button login = Get<Button>(form, "buttonLogin");
+                Get<TextBox>(form, "PasswordTextBox").Text = "secret";
+                login.PerformClick();
+                WaitFor(() => login.Enabled && form.Visible, 60);
+                Assert.True(File.Exists(Path.Combine(folder, "lastlogin")));
+                Assert.Equal("", Game(folder));
+                Assert.True(form.CanStart());
+
+                // no site: neither the login nor the update of a start with a token keep the form disabled
+                site.SetValue(null, "http://127.0.0.1:1/");
+                login.PerformClick();
+                WaitFor(() => login.Enabled, 20);
+                Call(form, "UpgradeAndStart", "token-7");
+                WaitFor(() => login.Enabled && form.CanStart(), 20);
+                Assert.False(Get<Control>(form, "loadingBar").Visible);
+            } finally {
+                site.SetValue(null, address);
                 Close(form);
             }
         }

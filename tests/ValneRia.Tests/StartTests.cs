@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 using static ValneRia.Tests.Launcher;
@@ -35,7 +37,7 @@ namespace ValneRia.Tests {
         }
 
         [Fact]
-        public void Log_IsNamedAfterTheDate_AndHoldsWhatLogLinePrints() {
+        public void Log_IsNamedAfterTheDate_HoldsWhatLogLinePrints_AndIsGivenUpInAFolderThatTakesNoFile() {
             Environment.CurrentDirectory = Folder();
             using (FileStream first = (FileStream)Call(typeof(MainForm), "GetLogFile"))
             using (FileStream second = (FileStream)Call(typeof(MainForm), "GetLogFile")) {
@@ -51,6 +53,11 @@ namespace ValneRia.Tests {
             log.Flush();
             using (StreamReader reader = new StreamReader(new FileStream(log.Name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                 Assert.EndsWith("Checking a: Ok\r\n", reader.ReadToEnd());
+
+            // a log folder in which no file can be made: the tries end
+            Environment.CurrentDirectory = Folder();
+            Process.Start("ln", "-s /proc \"Launcher logs\"").WaitForExit();
+            Assert.ThrowsAny<Exception>(() => Task.Run(() => Call(typeof(MainForm), "GetLogFile")).Wait(10000));
         }
     }
 }
