@@ -20,33 +20,29 @@ namespace ValneRia
 
             if (File.Exists("lastlogin"))
             {
-                Form form;
                 string[] lines = File.ReadAllLines("lastlogin");
 
                 string username = null;
-                string password = null;
-                int timeout = 0;
+                string uuid = null;
+                int ram = 0;
 
                 if (lines.Length >= 1)
                     username = lines[0];
 
                 if (lines.Length == 2)
                 {
-                    if (!int.TryParse(lines[1], out timeout))
+                    if (!int.TryParse(lines[1], out ram))
                     {
-                        password = lines[1];
+                        uuid = lines[1];
                     }
                 }
                 else if (lines.Length == 3)
                 {
-                    password = lines[1];
-                    int.TryParse(lines[2], out timeout);
+                    uuid = lines[1];
+                    int.TryParse(lines[2], out ram);
                 }
 
-                string webHash = args.Length > 0 ? args[0] : null;
-                form = new MainForm(username, password, timeout, webHash);
-
-                Application.Run(form);
+                Application.Run(new MainForm(username, uuid, ram, args.Length > 0 ? args[0] : null));
             }
             else
             {
