@@ -248,11 +248,11 @@ namespace ValneRia {
         }
 
         private void DisableAll() {
-            bool value = UsernameTextBox.Enabled = PasswordTextBox.Enabled = buttonLogin.Enabled = false;
+            UsernameTextBox.Enabled = PasswordTextBox.Enabled = buttonLogin.Enabled = false;
         }
 
         private void ReenableAll() {
-            bool value = UsernameTextBox.Enabled = PasswordTextBox.Enabled = buttonLogin.Enabled = true;
+            UsernameTextBox.Enabled = PasswordTextBox.Enabled = buttonLogin.Enabled = true;
         }
 
         protected override void OnClosing(CancelEventArgs e) {
@@ -277,9 +277,9 @@ namespace ValneRia {
                 java = "jre\\bin\\javaw.exe";
                 LogLine("Startings game");
             }
-            ProcessStartInfo process = new ProcessStartInfo(java, $"-Djava.library.path=bin\\natives -cp lib\\forge-1.12.2-14.23.5.2860.jar;lib\\asm-debug-all-5.2.jar;lib\\launchwrapper-1.12.jar;lib\\jline-3.5.1.jar;lib\\akka-actor_2.11-2.3.3.jar;lib\\config-1.2.1.jar;lib\\scala-actors-migration_2.11-1.1.0.jar;lib\\scala-compiler-2.11.1.jar;lib\\scala-continuations-library_2.11-1.0.2_mc.jar;lib\\scala-continuations-plugin_2.11.1-1.0.2_mc.jar;lib\\scala-library-2.11.1.jar;lib\\scala-parser-combinators_2.11-1.0.1.jar;lib\\scala-reflect-2.11.1.jar;lib\\scala-swing_2.11-1.0.1.jar;lib\\scala-xml_2.11-1.0.2.jar;lib\\lzma-0.0.1.jar;lib\\vecmath-1.5.2.jar;lib\\trove4j-3.0.3.jar;lib\\maven-artifact-3.5.3.jar;lib\\jopt-simple-5.0.3.jar;lib\\log4j-api-2.15.0.jar;lib\\log4j-core-2.15.0.jar;lib\\patchy-1.3.9.jar;lib\\oshi-core-1.1.jar;lib\\jna-4.4.0.jar;lib\\platform-3.4.0.jar;lib\\icu4j-core-mojang-51.2.jar;lib\\codecjorbis-20101023.jar;lib\\codecwav-20101023.jar;lib\\libraryjavasound-20101123.jar;lib\\librarylwjglopenal-20100824.jar;lib\\soundsystem-20120107.jar;lib\\netty-all-4.1.9.Final.jar;lib\\guava-21.0.jar;lib\\commons-lang3-3.5.jar;lib\\commons-io-2.5.jar;lib\\commons-codec-1.10.jar;lib\\jinput-2.0.5.jar;lib\\jutils-1.0.0.jar;lib\\gson-2.8.0.jar;lib\\authlib-1.5.25.jar;lib\\realms-1.10.22.jar;lib\\commons-compress-1.8.1.jar;lib\\httpclient-4.3.3.jar;lib\\commons-logging-1.1.3.jar;lib\\httpcore-4.3.2.jar;lib\\fastutil-7.1.0.jar;lib\\log4j-api-2.8.1.jar;lib\\log4j-core-2.8.1.jar;lib\\lwjgl-2.9.4-nightly-20150209.jar;lib\\lwjgl_util-2.9.4-nightly-20150209.jar;lib\\text2speech-1.10.3.jar;bin\\minecraft.jar {(debug ? "-Xdebug" : "")} -XX:+UnlockExperimentalVMOptions -XX:+UseG1GC -XX:G1NewSizePercent=20 -XX:G1ReservePercent=20 -XX:MaxGCPauseMillis=50 -XX:G1HeapRegionSize=32M -Dfml.ignoreInvalidMinecraftCertificates=true -Dfml.ignorePatchDiscrepancies=true -Djava.net.preferIPv4Stack=true -Xmx{RAM}G net.minecraft.launchwrapper.Launch --version \"Forge 1.12.2\" --assetsDir assets --assetIndex 1.12 --tweakClass net.minecraftforge.fml.common.launcher.FMLTweaker --versionType Forge --server {SERVER_IP} --port {SERVER_PORT} --username {QuoteArgument(UsernameTextBox.Text)} --uuid {uuid} --accessToken {token}");
+            ProcessStartInfo startInfo = new ProcessStartInfo(java, $"-Djava.library.path=bin\\natives -cp lib\\forge-1.12.2-14.23.5.2860.jar;lib\\asm-debug-all-5.2.jar;lib\\launchwrapper-1.12.jar;lib\\jline-3.5.1.jar;lib\\akka-actor_2.11-2.3.3.jar;lib\\config-1.2.1.jar;lib\\scala-actors-migration_2.11-1.1.0.jar;lib\\scala-compiler-2.11.1.jar;lib\\scala-continuations-library_2.11-1.0.2_mc.jar;lib\\scala-continuations-plugin_2.11.1-1.0.2_mc.jar;lib\\scala-library-2.11.1.jar;lib\\scala-parser-combinators_2.11-1.0.1.jar;lib\\scala-reflect-2.11.1.jar;lib\\scala-swing_2.11-1.0.1.jar;lib\\scala-xml_2.11-1.0.2.jar;lib\\lzma-0.0.1.jar;lib\\vecmath-1.5.2.jar;lib\\trove4j-3.0.3.jar;lib\\maven-artifact-3.5.3.jar;lib\\jopt-simple-5.0.3.jar;lib\\log4j-api-2.15.0.jar;lib\\log4j-core-2.15.0.jar;lib\\patchy-1.3.9.jar;lib\\oshi-core-1.1.jar;lib\\jna-4.4.0.jar;lib\\platform-3.4.0.jar;lib\\icu4j-core-mojang-51.2.jar;lib\\codecjorbis-20101023.jar;lib\\codecwav-20101023.jar;lib\\libraryjavasound-20101123.jar;lib\\librarylwjglopenal-20100824.jar;lib\\soundsystem-20120107.jar;lib\\netty-all-4.1.9.Final.jar;lib\\guava-21.0.jar;lib\\commons-lang3-3.5.jar;lib\\commons-io-2.5.jar;lib\\commons-codec-1.10.jar;lib\\jinput-2.0.5.jar;lib\\jutils-1.0.0.jar;lib\\gson-2.8.0.jar;lib\\authlib-1.5.25.jar;lib\\realms-1.10.22.jar;lib\\commons-compress-1.8.1.jar;lib\\httpclient-4.3.3.jar;lib\\commons-logging-1.1.3.jar;lib\\httpcore-4.3.2.jar;lib\\fastutil-7.1.0.jar;lib\\log4j-api-2.8.1.jar;lib\\log4j-core-2.8.1.jar;lib\\lwjgl-2.9.4-nightly-20150209.jar;lib\\lwjgl_util-2.9.4-nightly-20150209.jar;lib\\text2speech-1.10.3.jar;bin\\minecraft.jar {(debug ? "-Xdebug" : "")} -XX:+UnlockExperimentalVMOptions -XX:+UseG1GC -XX:G1NewSizePercent=20 -XX:G1ReservePercent=20 -XX:MaxGCPauseMillis=50 -XX:G1HeapRegionSize=32M -Dfml.ignoreInvalidMinecraftCertificates=true -Dfml.ignorePatchDiscrepancies=true -Djava.net.preferIPv4Stack=true -Xmx{RAM}G net.minecraft.launchwrapper.Launch --version \"Forge 1.12.2\" --assetsDir assets --assetIndex 1.12 --tweakClass net.minecraftforge.fml.common.launcher.FMLTweaker --versionType Forge --server {SERVER_IP} --port {SERVER_PORT} --username {QuoteArgument(UsernameTextBox.Text)} --uuid {uuid} --accessToken {token}");
             try {
-                mcProcess = Process.Start(process);
+                mcProcess = Process.Start(startInfo);
             } catch (Exception ex) {
                 mcProcess = null;
                 LogLine("Starting game error: ");
@@ -731,14 +731,13 @@ namespace ValneRia {
                         String resp = await response.Content.ReadAsStringAsync();
                         LogLine(resp);
                         JsonDocument data = JsonDocument.Parse(resp);
-                        JsonElement users, properties;
+                        JsonElement properties;
                         LogLine($"Found {data.RootElement.GetArrayLength()} users");
-                        if (data.RootElement.GetArrayLength() > 0 && data.RootElement[0].TryGetProperty("properties", out users)) {
-                            foreach (JsonElement element in users.EnumerateArray()) {
+                        if (data.RootElement.GetArrayLength() > 0 && data.RootElement[0].TryGetProperty("properties", out properties)) {
+                            foreach (JsonElement element in properties.EnumerateArray()) {
                                 JsonElement name;
                                 if (element.TryGetProperty("name", out name) && name.GetString() == "textures") {
-                                    properties = element.GetProperty("value");
-                                    JsonElement textures = JsonDocument.Parse(DecodeBase64(properties.GetString())).RootElement.GetProperty("textures"),
+                                    JsonElement textures = JsonDocument.Parse(DecodeBase64(element.GetProperty("value").GetString())).RootElement.GetProperty("textures"),
                                         skinData, skinLink;
                                     if (!textures.TryGetProperty("SKIN", out skinData) ||
                                         !skinData.TryGetProperty("url", out skinLink))
